@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Collectable : MonoBehaviour {
+
+    /// <summary>
+    /// Hides rather than destroys, so the object can be shown again; Finish goes to any listener on
+    /// this object.
+    /// </summary>
+    public virtual void Collect()
+    {
+        gameObject.SetActive(false);
+        gameObject.SendMessage("Finish", SendMessageOptions.DontRequireReceiver);
+    }
+
+}
