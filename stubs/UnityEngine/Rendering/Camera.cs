@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine's Camera and GUITexture: a view box for visibility, nothing is drawn.
+using System;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
+		public RenderTexture targetTexture;
+
+		/// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in Object.FindObjectsOfType<Camera>())
+					if (c != null && c.enabled && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera")
+						return c;
+				return null;
+			}
+		}
+
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		/// <summary>Nothing to draw headless: the target keeps its blank pixels.</summary>
+		public void Render()
+		{
+		}
+
+		/// <summary>Whether a unit box scaled like the object meets the view (perspective: the view's height at
+		/// the object's distance).</summary>
+		internal bool Sees(Transform t)
+		{
+			Vector3 p = t.position, c = transform.position;
+			float hy = orthographic ? orthographicSize : Math.Abs(p.z - c.z) * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+			float hx = hy * aspect;
+			Vector3 s = t.lossyScale;
+			return Math.Abs(p.x - c.x) <= hx + Math.Abs(s.x) / 2f && Math.Abs(p.y - c.y) <= hy + Math.Abs(s.y) / 2f;
+		}
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Rect pixelInset;
+	}
+}

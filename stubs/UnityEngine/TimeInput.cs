@@ -1,0 +1,101 @@
+// Stand-in for the Unity engine's Time, Input (keys, mouse buttons, touches fed by the host), KeyCode and Screen.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal static double now, real;
+		public static float time { get { return (float)now; } }
+		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float timeScale { get; set; } = 1;
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float realtimeSinceStartup { get { return (float)real; } }
+		internal static int frameCount { get; private set; }
+
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			unscaledDeltaTime = dt;
+			deltaTime = dt * timeScale;
+			now += deltaTime;
+			real += dt;
+		}
+
+		internal static void Reset()
+		{
+			now = real = 0;
+			deltaTime = unscaledDeltaTime = 0;
+			timeScale = 1;
+			frameCount = 0;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+	}
+
+	/// <summary>Input that the host gives: keys and taps pressed one frame and released the next.</summary>
+	public static class Input
+	{
+		internal static readonly List<KeyCode> pending = new List<KeyCode>();
+		internal static bool tap;
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly List<KeyCode> releasing = new List<KeyCode>();
+		static Touch[] current = new Touch[0];
+		static bool tapEnds;
+
+		internal static void Update()
+		{
+			down.Clear();
+			up.Clear();
+			up.UnionWith(releasing);
+			releasing.Clear();
+			down.UnionWith(pending);
+			releasing.AddRange(pending);
+			pending.Clear();
+			if (tap) current = new[] { new Touch { phase = TouchPhase.Began } };
+			else if (tapEnds) current = new[] { new Touch { phase = TouchPhase.Ended } };
+			else current = new Touch[0];
+			tapEnds = tap;
+			tap = false;
+		}
+
+		internal static void Clear()
+		{
+			pending.Clear();
+			releasing.Clear();
+			down.Clear();
+			up.Clear();
+			tap = tapEnds = false;
+			current = new Touch[0];
+		}
+
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+		public static int touchCount { get { return current.Length; } }
+		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		Mouse0 = 323
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 1920; } }
+		public static int height { get { return 1080; } }
+	}
+}
