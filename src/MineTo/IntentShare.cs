@@ -1,7 +1,6 @@
 using MineTo;
 using UnityEngine;
 using UnityEngine.UI;
-using google.play;
 
 namespace MineTo {
 public class IntentShare : MonoBehaviour {
