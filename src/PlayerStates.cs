@@ -1,0 +1,7 @@
+public enum PlayerStates {
+	Running,
+	Jumping,
+	Attacking,
+	JumpAndAttack,
+	Die
+}
