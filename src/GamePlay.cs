@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SelnoVia;
 using UnityEngine.SceneManagement;
 
 
@@ -22,7 +21,8 @@ public class GamePlay : MonoBehaviour {
 
 	void InitPlayer()
 	{
-
+		GameObject player = Instantiate (Resources.Load ("Prefabs/Characters/" + Global.currentCharacter)) as GameObject;
+		cameraSF2D.target = player.transform;
     }
 
 	public void KillEffect(){
