@@ -45,6 +45,7 @@ public class HudUI : MonoBehaviour{
 
     void Start(){
 		circle.fillAmount = 0;
+		blackEffectColor = blackEffect.color;
 
 		BorderUI.instance.multiplierPanel.SetActive (true);
 		Global.coinLimit = 0;
@@ -65,10 +66,21 @@ public class HudUI : MonoBehaviour{
 
 	public void CreatePanels(string[] names)
 	{
+		// One refMission clone per name; the clone's second Text shows the value.
+		panels = new Text[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			GameObject panel = Instantiate (refMission);
+			panel.transform.SetParent (refMission.transform.parent, false);
+			panel.SetActive (true);
+			Text[] texts = panel.GetComponentsInChildren<Text> ();
+			texts [0].text = names [i];
+			panels [i] = texts [1];
+		}
 	}
 
 	public void ShowMessage(string msg){
-		// Destroys the message Text component after 5 seconds; msg is not used.
+		// Shows msg, then destroys the message Text component after 5 seconds.
+		message.text = msg;
 		Destroy (message, 5);
 	}
 
@@ -100,8 +112,7 @@ public class HudUI : MonoBehaviour{
 
 	public static void BlackEffectMinus(){
 		if (instance) {
-			// Each call fades the overlay by 0.3 alpha. blackEffectColor starts as default
-			// (0,0,0,0), so alpha goes negative.
+			// Each call fades the overlay by 0.3 alpha from the colour it started with.
 			instance.blackEffectColor.a -= 0.3f;
 			instance.blackEffect.color = instance.blackEffectColor;
 		}

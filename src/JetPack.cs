@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class JetPack : MonoBehaviour {
 
-	Rigidbody body;
+	Rigidbody2D body;
 	float originalJumpForce;
 	public float jetpackForce = 75f;
 
 	void Start () {
-		body = GetComponent<Rigidbody> ();
+		body = PlayerController.instance.GetComponent<Rigidbody2D> ();
 	}
 
 	void OnEnable(){
@@ -23,6 +23,7 @@ public class JetPack : MonoBehaviour {
 
 	void FixedUpdate(){
 			if (PlayerController.instance.jumpKey) {
+				body.AddForce (Vector2.up * jetpackForce);
 			}
 	}
 }

@@ -148,8 +148,32 @@ public class LevelController :MonoBehaviour {
 
 		timer+= Time.deltaTime;
 
-		bool isSuccess = false;
+		float progress = 0;
+		switch (type) {
+		case LevelData.LevelType.KillEnemy:
+			progress = enemyKilled;
+			break;
+		case LevelData.LevelType.AvoidEnemy:
+			progress = enemyAvoided;
+			break;
+		case LevelData.LevelType.CollectLights:
+			progress = lightsCollected;
+			break;
+		case LevelData.LevelType.Survive:
+			progress = timer;
+			break;
+		case LevelData.LevelType.MakeScore:
+			progress = score;
+			break;
+		}
+		bool isSuccess = progress >= typeTarget;
 		bool isFailed = false;
+
+		// The goal panel shows its count, or the seconds left to survive; a time limit adds a last panel.
+		labels [0].text = "" + (int)(type == LevelData.LevelType.Survive ? typeTarget - timer : progress);
+		if (within == LevelData.Withins.TimeLimit) {
+			labels [labels.Length - 1].text = "" + (int)(withinTarget - timer);
+		}
 
 		switch (within) {
 		case LevelData.Withins.None:
@@ -293,6 +317,7 @@ public class LevelController :MonoBehaviour {
 
 		var hud = HudUI.CreateUI ();
 		hud.CreatePanels (labels.ToArray ());
+		this.labels = hud.panels;
 		HudUI.instance.ShowMessage ("Level " + currentLevel + "\n" + data.info.message);
 	}
 	#endregion

@@ -59,9 +59,9 @@ public class LevelSelectionUI : MonoBehaviour
             // Every tile starts locked, then the played or current state overrides it.
             levelSelectionElementScript.setLockedLevelData(i); 
 
-            if (i < LevelController.currentLevel) {
+            if (i + 1 < LevelController.currentLevel) {
                 levelSelectionElementScript.setPlayedLevelData();
-            } else if (i == LevelController.currentLevel) {
+            } else if (i + 1 == LevelController.currentLevel) {
                 levelSelectionElementScript.setCurrentLevelData();
             }
 
@@ -75,8 +75,8 @@ public class LevelSelectionUI : MonoBehaviour
 
 
 
-        // Opens on the page holding currentLevel + 1; for example level 14 gives 15 / 15 = page 1.
-        updateNavigationButtons((LevelController.currentLevel + 1) / 15);
+        // Opens on the page holding currentLevel; for example level 16 gives 15 / 15 = page 1.
+        updateNavigationButtons((LevelController.currentLevel - 1) / 15);
     }
 
     public void OnButtonPressed(GameObject sender)
@@ -104,16 +104,9 @@ public class LevelSelectionUI : MonoBehaviour
             levelsPage [i].gameObject.SetActive (false);
         }
         levelsPage [currentActivePage].gameObject.SetActive (true);
-        // Only one arrow changes per branch, so an arrow disabled at an edge keeps its state until
-        // a middle page is shown.
-        if (currentActivePage <= 0) {
-            leftNavigation.interactable = false;
-        } else if (currentActivePage >= levelsPage.Length - 1) {
-            rightNAvigation.interactable = false;
-        } else {
-            leftNavigation.interactable = true;
-            rightNAvigation.interactable = true;
-        }
+        // Each arrow is enabled exactly when there is a page on its side.
+        leftNavigation.interactable = currentActivePage > 0;
+        rightNAvigation.interactable = currentActivePage < levelsPage.Length - 1;
     }
 
     public void onLeftArrowClicked() {

@@ -100,8 +100,8 @@ public class PopupUI : MonoBehaviour
             button.transform.SetParent(buttonRef.transform.parent, false);
             button.SetActive(true);
 
-            // The clone starts at zero scale and stays invisible unless something else scales it
-            // up.
+            // The clone grows in from zero scale.
+            DUIAnimation.ScaleFromTo(button, 1, Vector3.zero, Vector3.one, Easing.Bounce.easeOut, UITweener.Style.Once, 0.1f);
             button.transform.localScale = Vector3.zero;
             button.name = string.Empty + i;
             button.GetComponentInChildren<Text>().text = buttons[i].name;

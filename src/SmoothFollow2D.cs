@@ -27,6 +27,8 @@ public class SmoothFollow2D:MonoBehaviour
         // Lerping by damping times deltaTime moves a fraction of the remaining gap each frame, so
         // the camera eases in rather than snapping.
         transform.position = Vector3.Lerp(transform.position, pos, damping * Time.deltaTime);
+        Camera cam = GetComponent<Camera>();
+        cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, fov, damping * Time.deltaTime);
 	}
 
     public void ZoomIn()

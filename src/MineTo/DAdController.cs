@@ -110,12 +110,14 @@ namespace MineTo
         {
             if (disable)
                 return;
+            admob.Admob.Instance().showBanner();
         }
 
         public static void HideStikee()
         {
             if (disable)
                 return;
+            admob.Admob.Instance().removeBanner();
         }
 
         void FirstTimeVideoCache()
@@ -127,6 +129,8 @@ namespace MineTo
         {
             if (disable)
                 return;
+            if (!admob.Admob.Instance().isRewardedVideoReady())
+                admob.Admob.Instance().loadRewardedVideo(GameConstants.videoAdUnitId);
         }
 
         public static Boolean ShowRewardVideo()
@@ -183,6 +187,8 @@ namespace MineTo
                 StatsManager.I.AddEvent(StatEventType.AdWatched, 1);
             }
             
+            if (onVideoFinish != null)
+                onVideoFinish.Invoke(amount);
             if (onVideoAdFinish != null)
                 onVideoAdFinish.Invoke();
             // Both callbacks are cleared after one use, so callers must register again before
