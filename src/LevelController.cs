@@ -124,6 +124,7 @@ public class LevelController :MonoBehaviour {
 		GameState.state = GameState.States.Over;
 
 		PlayerController.instance.playerState = PlayerStates.Die;
+		Destroy (HudUI.instance.gameObject);
 
 		isLevelCleared = false;
 		Invoke ("ShowScoreUI", 1);

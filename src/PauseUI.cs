@@ -39,6 +39,7 @@ public class PauseUI : MonoBehaviour {
             Destroy (gameObject);
         } else {
                         Time.timeScale = 1f;
+            Destroy (HudUI.instance.gameObject);
             Application.LoadLevel ("Menu");
             Destroy (gameObject);
         }

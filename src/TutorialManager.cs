@@ -34,6 +34,7 @@ public class TutorialManager : MonoBehaviour
 		if(PlayerPrefs.GetInt("FTUE_COMPLETE") == (int)1)
 		{
 			Destroy(gameObject);
+			enabled = false;
 		}
 
     }
