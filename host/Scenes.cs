@@ -16,7 +16,6 @@ public static class Scenes
 	/// </summary>
 	static void BuildMenu()
 	{
-		DropHud();
 		if (GameObject.Find("UIRoot") == null) {
 			MakeUIRoot();
 			GameObject ads = new GameObject("Ads");
@@ -30,16 +29,6 @@ public static class Scenes
 		// The splash starts first: the menu made next sees it and only tells it to finish.
 		Instantiator("Splash", "Prefabs/UI/Instructions");
 		Instantiator("Menu", "Prefabs/UI/MainMenu");
-	}
-
-	/// <summary>
-	/// The HUD lives under the kept UIRoot; a run left by pause or failure leaves it there, and the
-	/// next run would take it over. It goes at once, so HudUI.instance is free for a new one.
-	/// </summary>
-	static void DropHud()
-	{
-		if (HudUI.instance != null)
-			UnityEngine.Object.DestroyImmediate(HudUI.instance.gameObject);
 	}
 
 	static void MakeUIRoot()
@@ -58,16 +47,14 @@ public static class Scenes
 	/// </summary>
 	static void BuildPlay()
 	{
-		DropHud();
 		if (GameObject.Find("UIRoot") == null)
 			MakeUIRoot();
 
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, 2, -10);
-		Camera camera = cam.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 5;
+		// A narrow perspective view from far back, whose field of view SmoothFollow2D eases.
+		cam.transform.position = new Vector3(0, 2, -33);
+		cam.AddComponent<Camera>().fieldOfView = 17;
 		SmoothFollow2D follow = cam.AddComponent<SmoothFollow2D>();
 		follow.minY = 2;
 		follow.maxY = 5;
@@ -113,10 +100,7 @@ public static class Scenes
 			sun.transform.position = new Vector3(x, 2.5f, 0);
 		}
 
-		// Made only until it is completed: a finished tutorial would still show its intro box in the
-		// frame of its own Destroy.
-		if (PlayerPrefs.GetInt("FTUE_COMPLETE") != 1)
-			new GameObject("TutorialManager").AddComponent<TutorialManager>();
+		new GameObject("TutorialManager").AddComponent<TutorialManager>();
 	}
 
 	static GameObject Prefab(string name)

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic;
-		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public RenderTexture targetTexture;
 
@@ -29,12 +27,11 @@ namespace UnityEngine
 		{
 		}
 
-		/// <summary>Whether a unit box scaled like the object meets the view (perspective: the view's height at
-		/// the object's distance).</summary>
+		/// <summary>Whether a unit box scaled like the object meets the perspective view at the object's distance.</summary>
 		internal bool Sees(Transform t)
 		{
 			Vector3 p = t.position, c = transform.position;
-			float hy = orthographic ? orthographicSize : Math.Abs(p.z - c.z) * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+			float hy = Math.Abs(p.z - c.z) * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
 			float hx = hy * aspect;
 			Vector3 s = t.lossyScale;
 			return Math.Abs(p.x - c.x) <= hx + Math.Abs(s.x) / 2f && Math.Abs(p.y - c.y) <= hy + Math.Abs(s.y) / 2f;
