@@ -123,8 +123,12 @@ public class HudUI : MonoBehaviour{
 	}
 
 	void Update(){
-		if (circle.fillAmount > 0)
+		if (circle.fillAmount > 0) {
 			circle.fillAmount -= Time.deltaTime/attackTime;
+			// The attack button comes back once the cooldown ring has drained.
+			if (circle.fillAmount <= 0)
+				attackButton.SetActive (true);
+		}
 
 		// Only the first touch is read. A touch that starts over UI does not jump, but lifting any
 		// touch releases jump and attack.
