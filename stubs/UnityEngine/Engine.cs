@@ -50,8 +50,15 @@ namespace UnityEngine
 		public static void Key(KeyCode k) { Input.pending.Add(k); }
 		public static void Tap() { Input.pending.Add(KeyCode.Mouse0); Input.tap = true; }
 
-		/// <summary>A Button: its click if interactable. Otherwise OnClick is sent (the UI kit's way) when something takes it.</summary>
+		/// <summary>A Button: its click if interactable. Otherwise OnClick is sent (the UI kit's way) when something takes it.
+		/// As in a frame's input handling, a scene that the click loads comes at the end of the next frame.</summary>
 		public static bool Click(GameObject go)
+		{
+			Engine.inFrame = true;
+			try { return Press(go); } finally { Engine.inFrame = false; }
+		}
+
+		static bool Press(GameObject go)
 		{
 			if (!go || !go.activeInHierarchy) return false;
 			UI.Button button = go.GetComponent<UI.Button>();
@@ -89,7 +96,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-		static bool inFrame;
+		internal static bool inFrame;
 		static int pendingLevel = -1;
 		static double fixedLeft;
 
