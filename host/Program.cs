@@ -18,6 +18,8 @@ public static class Program
 			if (answer.Length > 0)
 				Console.WriteLine(answer);
 		}
+		// Quitting destroys every object, as the engine does, so OnDestroy saves what it keeps.
+		EngineHost.Reset();
 	}
 
 	/// <summary>

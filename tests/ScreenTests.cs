@@ -23,7 +23,8 @@ public class ScreenTests : GameTest
 			EngineHost.Frame();
 		Assert.True(Global.coinLimit > 0);
 		Assert.Equal(Global.coinLimit / 50f, Get<Image>("UIRoot/LightPanel/Multiplier/Meter").fillAmount);
-		Do("wait 1");
+		for (int i = 0; i < 150 && Label("LightPanel/Light") != "" + Global.lightCount; i++)
+			EngineHost.Frame();
 		Assert.Equal("" + Global.lightCount, Label("LightPanel/Light"));
 	}
 
