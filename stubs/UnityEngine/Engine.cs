@@ -81,8 +81,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static IEnumerable<GameObject> Roots { get { return Engine.roots.ToArray(); } }
 	}
 
 	static class Engine

@@ -81,9 +81,9 @@ namespace UnityEngine
 			List<Entry> all = new List<Entry>();
 			foreach (Collider2D c in Live())
 				all.Add(new Entry { c = c, body = c.Body, box = c.Box() });
-			// A dynamic body is stopped by solid colliders that no dynamic body carries (ground, walls, kinematic
-			// bodies); two dynamic bodies touching only exchange messages.
-			List<Entry> solids = all.FindAll(e => !e.c.isTrigger && (ReferenceEquals(e.body, null) || e.body.isKinematic));
+			// A body is stopped by solid colliders that no body carries (ground, walls); two bodies touching only
+			// exchange messages.
+			List<Entry> solids = all.FindAll(e => !e.c.isTrigger && ReferenceEquals(e.body, null));
 			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
 				if (rb != null)
 					Step(rb, dt, all.FindAll(e => ReferenceEquals(e.body, rb) && !e.c.isTrigger), solids);
@@ -92,8 +92,7 @@ namespace UnityEngine
 
 		static void Step(Rigidbody2D rb, float dt, List<Entry> mine, List<Entry> solids)
 		{
-			if (!rb.isKinematic)
-				rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
+			rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
 			rb.force = Vector2.zero;
 			bool fx = (rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0;
 			bool fy = (rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0;
@@ -101,7 +100,7 @@ namespace UnityEngine
 			if (fy) rb.velocity.y = 0f;
 			// Only the solids within this step's reach are looked at.
 			float rx = Math.Abs(rb.velocity.x * dt) + Skin, ry = Math.Abs(rb.velocity.y * dt) + Skin;
-			solids = rb.isKinematic ? new List<Entry>() : solids.FindAll(s => mine.Exists(m =>
+			solids = solids.FindAll(s => mine.Exists(m =>
 				Math.Abs(m.box.x - s.box.x) <= m.box.hx + s.box.hx + rx && Math.Abs(m.box.y - s.box.y) <= m.box.hy + s.box.hy + ry));
 			Move(rb, 0, rb.velocity.x * dt, mine, solids, fx, fy);
 			Move(rb, 1, rb.velocity.y * dt, mine, solids, fx, fy);

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		public bool isKinematic;
 		public RigidbodyConstraints2D constraints;
 		internal Vector2 force;
 

@@ -18,11 +18,6 @@ namespace UnityEngine
 			set { mat = value; }
 		}
 
-		public bool isVisible
-		{
-			get { bool v; return seen.TryGetValue(this, out v) && v; }
-		}
-
 		/// <summary>After LateUpdate: checks each enabled renderer against Camera.main's view and sends
 		/// OnBecameVisible / OnBecameInvisible on a change. The first check only reports coming into view, so
 		/// a renderer never seen is never told it became invisible.</summary>
