@@ -1,5 +1,4 @@
 // Stand-in for the admob ads plug-in (namespace admob): plain, a load makes an ad ready and a show sends its events.
-using System;
 using UnityEngine;
 
 namespace admob

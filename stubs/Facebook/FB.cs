@@ -19,7 +19,7 @@ namespace Facebook.Unity
 
 	class FBResult : ILoginResult, IAppRequestResult
 	{
-		public string Error { get; private set; }
+		public string Error { get; }
 		public bool Cancelled { get; private set; }
 		public string RawResult { get; private set; }
 		public IDictionary<string, object> ResultDictionary { get; private set; }

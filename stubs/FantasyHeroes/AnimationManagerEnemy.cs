@@ -1,4 +1,4 @@
-// Stand-in for the character pack's enemy animation manager (plain: remembers the state it was asked to play).
+// Stand-in for the character pack's enemy animation manager: headless, playing an animation does nothing.
 using UnityEngine;
 
 namespace Assets.FantasyHeroes.Scripts
@@ -10,11 +10,8 @@ namespace Assets.FantasyHeroes.Scripts
 
 	public class AnimationManagerEnemy : MonoBehaviour
 	{
-		AnimState state;
-
 		public void PlayAnimation(AnimState next)
 		{
-			state = next;
 		}
 	}
 }

@@ -35,7 +35,7 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName)) return;
+		if (string.IsNullOrEmpty(functionName)) return;
 		GameObject receiver = target != null ? target : gameObject;
 		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
@@ -58,7 +58,6 @@ public class UIButtonColor : MonoBehaviour
 	public Color defaultColor
 	{
 		get { return mColor; }
-		set { mColor = value; }
 	}
 
 	void Start()
@@ -80,14 +79,12 @@ public class UIButtonColor : MonoBehaviour
 
 	public virtual void OnHover(bool isOver)
 	{
-		if (!enabled) return;
 		if (!mStarted) { mStarted = true; Init(); }
 		TweenColor.Begin(tweenTarget, duration, isOver ? hover : mColor);
 	}
 
 	public virtual void OnPress(bool isPressed)
 	{
-		if (!enabled) return;
 		if (!mStarted) { mStarted = true; Init(); }
 		TweenColor.Begin(tweenTarget, duration, isPressed ? pressed : mColor);
 	}

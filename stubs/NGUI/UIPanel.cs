@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class UIDrawCall
 {
-	public enum Clipping { None, SoftClip }
+	public enum Clipping { SoftClip }
 }
 
 /// <summary>
@@ -91,7 +91,6 @@ public class UISlider : MonoBehaviour
 
 	public float sliderValue
 	{
-		get { return rawValue; }
 		set
 		{
 			rawValue = Math.Min(Math.Max(value, 0f), 1f);

@@ -68,7 +68,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Play(bool forward)
 	{
-		mDirection = forward ? 1f : -1f;
+		mDirection = 1f;
 		enabled = true;
 	}
 
@@ -133,10 +133,6 @@ public class TweenColor : UITweener
 		TweenColor comp = Begin<TweenColor>(go, duration);
 		comp.from = comp.color;
 		comp.to = color;
-		if (duration <= 0f) {
-			comp.Sample(1f);
-			comp.enabled = false;
-		}
 		return comp;
 	}
 }

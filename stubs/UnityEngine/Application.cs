@@ -124,7 +124,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(Data.ints, key, value); }
 		public static void SetString(string key, string value) { Set(Data.strings, key, value); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(Data.ints, key, defaultValue); }
-		public static string GetString(string key, string defaultValue = "") { return Get(Data.strings, key, defaultValue); }
+		public static string GetString(string key, string defaultValue) { return Get(Data.strings, key, defaultValue); }
 		public static void DeleteAll()
 		{
 			store = new Store();

@@ -7,10 +7,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
 	/// <summary>A running routine; a routine that yields it waits until it has ended.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator body;
@@ -21,7 +19,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Waits that many seconds of scaled time.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -293,10 +291,6 @@ namespace UnityEngine
 				co.ready = () => Time.now >= until;
 			} else if (y is Coroutine) {
 				Coroutine inner = (Coroutine)y;
-				if (!inner.done) inner.waiter = co;
-				co.ready = () => inner.done;
-			} else if (y is IEnumerator) {
-				Coroutine inner = Start(co.owner, (IEnumerator)y);
 				if (!inner.done) inner.waiter = co;
 				co.ready = () => inner.done;
 			} else if (y is WWW) {

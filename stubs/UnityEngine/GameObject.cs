@@ -100,31 +100,23 @@ namespace UnityEngine
 				Collect(child.gameObject, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		/// <summary>Calls the method on every script of this object that has it (not on inactive objects).</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool received = false;
 			if (activeInHierarchy)
 				foreach (Component c in comps.ToArray())
 					if (c is MonoBehaviour && !c.destroyed && Engine.Message(c.GetType(), methodName) != null) {
-						received = true;
 						Engine.Call((MonoBehaviour)c, methodName, value);
 					}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 
-		/// <summary>An active object by name, or by path from a root ("A/B"; "/A/B" from a root only).</summary>
+		/// <summary>An active object by name, or by path ("A/B").</summary>
 		public static GameObject Find(string name)
 		{
-			bool fromRoot = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
+			string[] parts = name.Split('/');
 			foreach (GameObject go in Engine.AllObjects()) {
-				if (fromRoot && go.tr.parent != null) continue;
 				GameObject hit = Engine.Walk(go, parts);
 				if (hit != null && hit.activeInHierarchy) return hit;
 			}
@@ -138,7 +130,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
@@ -171,7 +163,6 @@ namespace UnityEngine
 		internal bool awoken, started, enabledCalled;
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.now + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
 
 		/// <summary>Runs the routine at once up to its first yield, then frame by frame.</summary>

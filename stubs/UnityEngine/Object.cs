@@ -43,7 +43,7 @@ namespace UnityEngine
 		/// <summary>Keeps the object's root across scene loads.</summary>
 		public static void DontDestroyOnLoad(Object obj)
 		{
-			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
+			GameObject go = obj as GameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
 
@@ -57,8 +57,6 @@ namespace UnityEngine
 						if (c is T) found.Add((T)(Object)c);
 			return found.ToArray();
 		}
-
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 	}
 
 	/// <summary>Copies a hierarchy the way the engine's Instantiate does.</summary>
@@ -70,13 +68,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Action<Transform> place)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
-			if (src == null) {
-				Object o = original.ShallowCopy();
-				o.destroyed = false;
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+			GameObject src = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CopyTree(src, map);
 			foreach (KeyValuePair<object, object> pair in map)
@@ -87,7 +79,7 @@ namespace UnityEngine
 			copy.name = src.name + "(Clone)";
 			if (place != null) place(copy.transform);
 			Engine.AddToScene(copy);
-			return original is Component ? (Object)map[original] : copy;
+			return copy;
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
@@ -118,7 +110,7 @@ namespace UnityEngine
 				if (t == typeof(MonoBehaviour) || t == typeof(Component)) break;
 				bool all = t.Assembly == engine;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly) continue;
 					if (!all && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serialized(f.FieldType))) continue;
 					f.SetValue(dst, CloneValue(f.GetValue(src), map, depth));
 				}
@@ -164,7 +156,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }

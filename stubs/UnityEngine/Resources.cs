@@ -82,19 +82,14 @@ namespace UnityEngine
 				case "layer": go.layer = int.Parse(v, CultureInfo.InvariantCulture); break;
 				case "tag": go.tag = v; break;
 				case "position": go.transform.localPosition = (Vector3)Parse(v, typeof(Vector3), null, a); break;
-				case "rotation": go.transform.localRotation = Quaternion.Euler((Vector3)Parse(v, typeof(Vector3), null, a)); break;
-				case "scale": go.transform.localScale = (Vector3)Parse(v, typeof(Vector3), null, a); break;
 				default: throw Bad("unknown GameObject attribute " + a.Name, a);
 				}
 			}
-			HashSet<Component> claimed = new HashSet<Component>();
 			foreach (XElement child in el.Elements()) {
 				if (child.Name.LocalName == "GameObject") { MakeObject(child, go.transform, parts); continue; }
 				Type t = FindType(child.Name.LocalName, typeof(Component));
 				if (t == null) throw Bad("no component class " + child.Name, child);
-				// A component that a RequireComponent already added is the one this element describes.
-				Component c = go.comps.FirstOrDefault(x => x.GetType() == t && !claimed.Contains(x)) ?? go.Add(t);
-				claimed.Add(c);
+				Component c = go.Add(t);
 				parts.Add(new KeyValuePair<Component, XElement>(c, child));
 			}
 			return go;
@@ -132,18 +127,15 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(Object); t = t.BaseType) {
 				FieldInfo f = t.GetField(name, Members);
 				if (f != null && !f.IsStatic && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) return f;
-				PropertyInfo p = t.GetProperty(name, Members);
-				if (p != null && p.SetMethod != null && p.SetMethod.IsPublic) return p;
 			}
 			return null;
 		}
 
-		static Type TypeOf(MemberInfo m) { return m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType; }
+		static Type TypeOf(MemberInfo m) { return ((FieldInfo)m).FieldType; }
 
 		static void Set(object target, MemberInfo m, object value)
 		{
-			if (m is FieldInfo) ((FieldInfo)m).SetValue(target, value);
-			else ((PropertyInfo)m).SetValue(target, value);
+			((FieldInfo)m).SetValue(target, value);
 		}
 
 		static Type ItemType(Type t)
@@ -175,14 +167,12 @@ namespace UnityEngine
 			if (t == typeof(bool)) return bool.Parse(v);
 			if (t.IsEnum) return Enum.Parse(t, v, true);
 			if (t.IsPrimitive) return Convert.ChangeType(v, t, c);
-			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color) || t == typeof(Rect)) {
+			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color)) {
 				float[] f = v.Split(',').Select(s => float.Parse(s.Trim(), c)).ToArray();
 				float F(int i, float d) { return i < f.Length ? f[i] : d; }
 				if (t == typeof(Vector2)) return new Vector2(F(0, 0), F(1, 0));
 				if (t == typeof(Vector3)) return new Vector3(F(0, 0), F(1, 0), F(2, 0));
-				if (t == typeof(Vector4)) return new Vector4(F(0, 0), F(1, 0), F(2, 0), F(3, 0));
-				if (t == typeof(Color)) return new Color(F(0, 0), F(1, 0), F(2, 0), F(3, 1));
-				return new Rect(F(0, 0), F(1, 0), F(2, 0), F(3, 0));
+				return new Color(F(0, 0), F(1, 0), F(2, 0), F(3, 1));
 			}
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) {
 				GameObject go = root;
@@ -199,7 +189,6 @@ namespace UnityEngine
 				return comp;
 			}
 			if (typeof(Object).IsAssignableFrom(t)) {
-				if (t == typeof(TextAsset) && Resources.Load(v, t) != null) return Resources.Load(v, t);
 				Object placeholder;
 				string key = t.FullName + ":" + v;
 				if (!art.TryGetValue(key, out placeholder)) {
@@ -207,10 +196,6 @@ namespace UnityEngine
 					placeholder.name = v;
 				}
 				return placeholder;
-			}
-			foreach (Type from in new[] { typeof(int), typeof(float), typeof(string) }) {
-				MethodInfo conv = t.GetMethod("op_Implicit", new[] { from });
-				if (conv != null && conv.ReturnType == t) return conv.Invoke(null, new[] { Parse(v, from, root, where) });
 			}
 			// A small engine struct that wraps one number (LayerMask): the number.
 			FieldInfo inner = t.IsValueType ? t.GetField("value") : null;

@@ -10,8 +10,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float realtimeSinceStartup { get { return (float)real; } }
+		public static float fixedDeltaTime { get; } = 0.02f;
 		internal static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
@@ -32,11 +31,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
+		public int fingerId { get; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -86,10 +85,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		None = 0, Return = 13, Escape = 27,
 		Mouse0 = 323
 	}
 

@@ -2,7 +2,6 @@
 // which then gets the request's path and query.
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;

@@ -36,7 +36,6 @@ namespace UnityEngine
 			{
 				return (ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b)) || (ReferenceEquals(a, o.b) && ReferenceEquals(b, o.a));
 			}
-			public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
 			public override int GetHashCode()
 			{
 				return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(a) ^ System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(b);
@@ -52,13 +51,11 @@ namespace UnityEngine
 			return list;
 		}
 
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1)
+		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
 		{
 			List<Collider2D> hits = new List<Collider2D>();
 			foreach (Collider2D c in Live())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0)
-					continue;
 				Box b = c.Box();
 				float dx = Math.Max(Math.Abs(point.x - b.x) - b.hx, 0f), dy = Math.Max(Math.Abs(point.y - b.y) - b.hy, 0f);
 				if (dx * dx + dy * dy <= radius * radius)
@@ -94,17 +91,15 @@ namespace UnityEngine
 		{
 			rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
 			rb.force = Vector2.zero;
-			bool fx = (rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0;
 			bool fy = (rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0;
-			if (fx) rb.velocity.x = 0f;
 			if (fy) rb.velocity.y = 0f;
 			// Only the solids within this step's reach are looked at.
 			float rx = Math.Abs(rb.velocity.x * dt) + Skin, ry = Math.Abs(rb.velocity.y * dt) + Skin;
 			solids = solids.FindAll(s => mine.Exists(m =>
 				Math.Abs(m.box.x - s.box.x) <= m.box.hx + s.box.hx + rx && Math.Abs(m.box.y - s.box.y) <= m.box.hy + s.box.hy + ry));
-			Move(rb, 0, rb.velocity.x * dt, mine, solids, fx, fy);
-			Move(rb, 1, rb.velocity.y * dt, mine, solids, fx, fy);
-			Move(rb, -1, 0f, mine, solids, fx, fy);
+			Move(rb, 0, rb.velocity.x * dt, mine, solids, fy);
+			Move(rb, 1, rb.velocity.y * dt, mine, solids, fy);
+			Move(rb, -1, 0f, mine, solids, fy);
 		}
 
 		/// <summary>Moves the body's object, and its colliders' boxes with it.</summary>
@@ -117,7 +112,7 @@ namespace UnityEngine
 
 		/// <summary>Moves along one axis, then pushes the body out of what that move ran into. Axis -1: any overlap
 		/// left (e.g. from a placed object) goes out along the smaller free axis.</summary>
-		static void Move(Rigidbody2D rb, int axis, float d, List<Entry> mine, List<Entry> solids, bool fx, bool fy)
+		static void Move(Rigidbody2D rb, int axis, float d, List<Entry> mine, List<Entry> solids, bool fy)
 		{
 			if (d != 0f)
 				Shift(rb, mine, axis, d);
@@ -130,9 +125,7 @@ namespace UnityEngine
 					int ax = axis;
 					if (ax < 0)
 					{
-						if (fx && fy)
-							continue;
-						ax = fx ? 1 : fy ? 0 : (o.x < o.y ? 0 : 1);
+						ax = fy ? 0 : (o.x < o.y ? 0 : 1);
 					}
 					else if ((ax == 0 ? o.x : o.y) > Math.Abs(d) + Eps)
 						continue;

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Flags]
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
+	public enum RigidbodyConstraints2D { FreezePositionY = 2, FreezeRotation = 4 }
 
 	/// <summary>Moved by Physics2D.Simulate at each fixed step: velocity, gravity, pending force, constraints.</summary>
 	public class Rigidbody2D : Component

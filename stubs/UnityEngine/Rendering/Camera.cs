@@ -8,13 +8,13 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public RenderTexture targetTexture;
 
-		/// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
+		/// <summary>The first camera on an active object tagged "MainCamera".</summary>
 		public static Camera main
 		{
 			get
 			{
 				foreach (Camera c in Object.FindObjectsOfType<Camera>())
-					if (c != null && c.enabled && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera")
+					if (c != null && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera")
 						return c;
 				return null;
 			}

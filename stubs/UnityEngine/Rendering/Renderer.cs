@@ -8,17 +8,15 @@ namespace UnityEngine
 		// Seen state per renderer (true: in the main camera's view); absent until the first check.
 		static readonly Dictionary<Renderer, bool> seen = new Dictionary<Renderer, bool>(ReferenceEqualityComparer.Instance);
 
-		public bool enabled = true;
 		Material mat;
 
 		/// <summary>The renderer's own material (a blank one made on first use).</summary>
 		public Material material
 		{
 			get { return mat != null ? mat : (mat = new Material()); }
-			set { mat = value; }
 		}
 
-		/// <summary>After LateUpdate: checks each enabled renderer against Camera.main's view and sends
+		/// <summary>After LateUpdate: checks each renderer against Camera.main's view and sends
 		/// OnBecameVisible / OnBecameInvisible on a change. The first check only reports coming into view, so
 		/// a renderer never seen is never told it became invisible.</summary>
 		internal static void UpdateVisibility()
@@ -31,7 +29,7 @@ namespace UnityEngine
 				return;
 			foreach (Renderer r in Object.FindObjectsOfType<Renderer>())
 			{
-				if (r == null || !r.enabled || !r.gameObject.activeInHierarchy)
+				if (r == null || !r.gameObject.activeInHierarchy)
 					continue;
 				bool now = cam.Sees(r.transform), was;
 				bool known = seen.TryGetValue(r, out was);

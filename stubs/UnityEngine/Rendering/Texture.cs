@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's textures (Texture, Texture2D, RenderTexture, TextureFormat): blank images.
+// Stand-in for the Unity engine's textures (Texture2D, RenderTexture, TextureFormat): blank images.
 using System.IO;
 using System.IO.Compression;
 
@@ -6,11 +6,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat { ARGB32 }
 
-	public class Texture : Object
-	{
-	}
-
-	public class RenderTexture : Texture
+	public class RenderTexture : Object
 	{
 		public static RenderTexture active;
 
@@ -19,7 +15,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture2D : Texture
+	public class Texture2D : Object
 	{
 		readonly int width, height;
 

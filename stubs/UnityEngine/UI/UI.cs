@@ -23,13 +23,13 @@ namespace UnityEngine.UI
 		/// <summary>A click calls the prefab's onClick method; false when not interactable.</summary>
 		internal bool Press()
 		{
-			if (!interactable || !enabled) return false;
+			if (!interactable) return false;
 			if (string.IsNullOrEmpty(clickMessage)) return true;
 			string method = clickMessage, argText = null;
 			int open = method.IndexOf('(');
 			if (open >= 0) { argText = method.Substring(open + 1).TrimEnd(')').Trim(); method = method.Substring(0, open).Trim(); }
 			int number;
-			object arg = argText == "." ? gameObject : argText != null && int.TryParse(argText, out number) ? (object)number : string.IsNullOrEmpty(argText) ? null : argText;
+			object arg = argText == "." ? gameObject : argText != null && int.TryParse(argText, out number) ? (object)number : null;
 			// The nearest script up the tree (this object, then its parents) that has the method takes the click.
 			for (Transform t = transform; t != null; t = t.parent)
 				foreach (Component c in t.gameObject.comps.ToArray())
