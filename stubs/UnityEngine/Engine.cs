@@ -135,9 +135,14 @@ namespace UnityEngine
 		{
 			if (go.name != parts[0]) return null;
 			for (int i = 1; i < parts.Length && go != null; i++) {
+				// "name#k" is the k-th child of that name, from 1.
+				string name = parts[i];
+				int k, hash = name.LastIndexOf('#');
+				if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash);
+				else k = 1;
 				GameObject next = null;
 				foreach (Transform c in go.transform.children)
-					if (c.name == parts[i]) { next = c.gameObject; break; }
+					if (c.name == name && --k == 0) { next = c.gameObject; break; }
 				go = next;
 			}
 			return go;
