@@ -97,6 +97,14 @@ public class MainMenu : MonoBehaviour
                 FreeLightUI.CreateUI();
                 Destroy(gameObject);
                 break;
+            case "CharacterSelection":
+                CharacterSelectionUI.CreateUI();
+                Destroy(gameObject);
+                break;
+            case "LevelSelection":
+                LevelSelectionUI.CreateUI();
+                Destroy(gameObject);
+                break;
             case "Credits":
                 CreditsUI.CreateUI(()=>
                 {   

@@ -96,8 +96,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void CharacterSelectionBrowsesAndBuysACharacterThenReturnsToTheMenu()
 	{
-		StartMenu();
-		OpenInsteadOfMenu(() => CharacterSelectionUI.CreateUI());
+		OpenFromMenu("CharacterSelection");
 		const string C = "CharacterSelection(Clone)/";
 		Assert.Equal("LION BOY", Label(C + "Title"));
 		Assert.Equal("Selected", Label(C + "1/Label"));
@@ -126,8 +125,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void CharacterWithoutEnoughLightsShowsAPopupAndStaysUnowned()
 	{
-		StartMenu();
-		OpenInsteadOfMenu(() => CharacterSelectionUI.CreateUI());
+		OpenFromMenu("CharacterSelection");
 		Click("CharacterSelection(Clone)/Right");
 		Click("CharacterSelection(Clone)/1");
 		Assert.Equal("Not enough lights.", Label("Popup(Clone)/Message"));
@@ -136,6 +134,9 @@ public class ScreenTests : GameTest
 		Assert.Equal("Sword", Global.currentCharacter);
 		Assert.True(Shown("CharacterSelection(Clone)"));
 		Assert.False(Shown("MainMenu(Clone)"));
+		Click("CharacterSelection(Clone)/0");
+		Do("wait 0.1");
+		Assert.True(Shown("MainMenu(Clone)"));
 	}
 
 	[Fact]
@@ -266,12 +267,11 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void LevelSelectionPagesItsTilesAndATileStartsItsLevel()
 	{
-		StartMenu();
-		AppPrefs.SetInt("Level", 17);
-		OpenInsteadOfMenu(() => LevelSelectionUI.CreateUI());
+		OpenFromMenu("LevelSelection");
 		Click("LevelSelection(Clone)/0");
 		Assert.True(Shown("MainMenu(Clone)"));
-		OpenInsteadOfMenu(() => LevelSelectionUI.CreateUI());
+		AppPrefs.SetInt("Level", 17);
+		Click("MainMenu(Clone)/LevelSelection");
 		const string L = "LevelSelection(Clone)/";
 		Assert.False(Shown(L + "Pages/1"));
 		Assert.Equal(3, Find(UI + L + "Pages/2").transform.childCount);
@@ -321,14 +321,6 @@ public class ScreenTests : GameTest
 	{
 		EngineHost.Click(Row(row).Find("Available/Upgrade").gameObject);
 		EngineHost.Frame();
-	}
-
-	/// <summary>Nothing in the game opens the character or level screens: they replace the menu as its other screens do.</summary>
-	static void OpenInsteadOfMenu(Action open)
-	{
-		UnityEngine.Object.Destroy(MainMenu.instance.gameObject);
-		open();
-		Do("wait 0.1");
 	}
 
 	/// <summary>Loads the Menu scene with a server time (and a last bonus that many hours before it, if given).</summary>
