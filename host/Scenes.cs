@@ -83,7 +83,8 @@ public static class Scenes
 			Maker(pieces, "Guards", 55, 0.8f, 40, 70, "Guard", "Shaman"),
 			Maker(pieces, "SpikeBeds", 35, 0, 45, 70, "SpikeBed"),
 			Maker(pieces, "FarClouds", 10, 8, 20, 40, "Cloud"),
-			Maker(pieces, "Spikes", 18, 0, 25, 40, "Spikes")
+			Maker(pieces, "Spikes", 18, 0, 25, 40, "Spikes"),
+			Maker(pieces, "PowerUps", 40, 1.2f, 60, 120, "Magnet", "JetPack", "Warp")
 		};
 
 		GameObject hills = new GameObject("Hills");

@@ -168,29 +168,42 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void AJetPackLiftsWhileJumpIsHeldAndARepeatRestartsItAndItsBar()
+	public void APickupStartsItsPowerUpForTheUpgradedSecondsARepeatRestartsItAndItsBarDrainsAndGoes()
 	{
 		StartMenu();
 		PlayerPrefs.SetInt("FTUE_COMPLETE", 1);
-		Do("click UIRoot/MainMenu(Clone)/Play");
+		Global.lightCount = 150;
+		Do("click UIRoot/MainMenu(Clone)/Character");
+		// The jet pack's row: 4 seconds become 6.
+		Do("click UIRoot/PowerUpStore(Clone)/Rows/Row(Clone)#2/Available/Upgrade");
+		Do("click UIRoot/PowerUpStore(Clone)/Close");
+		// Level 2: stay alive, so the lights on the way don't end the run.
+		EngineHost.Click(Find("UIRoot/MainMenu(Clone)/Play"));
+		LevelController.currentLevel = 2;
 		Do("wait 0.5");
-		GameObject pack = P.JetPack;
-		P.EnableJetPackForTime(2);
-		HudUI.instance.addPowerUpBar(null, 2, PowerUpTypes.JetPack);
+		PowerUpCollection pickup = Find("Level/PowerUps").transform.GetChild(0).GetComponent<PowerUpCollection>();
+		pickup.powerType = PowerUpTypes.JetPack;
+		pickup.transform.position = P.transform.position;
+		// Safe from the spikes and guards on the long way.
+		P.MakeInvisibleForTime(60);
 		P.jumpKey = true;
 		Do("wait 1");
+		Assert.False(pickup.gameObject.activeSelf);
+		// No other pickups on the way.
+		Find("Level/PowerUps").SetActive(false);
 		Assert.True(P.transform.position.y > 8);
 		P.jumpKey = false;
-		P.EnableJetPackForTime(2);
-		HudUI.instance.addPowerUpBar(null, 2, PowerUpTypes.JetPack);
-		Do("wait 1.5");
+		Do("wait 4");
+		GameObject again = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/JetPack"));
+		again.transform.position = P.transform.position;
+		Do("wait 4.5");
 		Transform bars = Find(Hud + "PowerUpBars").transform;
-		Assert.True(pack.activeSelf);
+		Assert.True(P.JetPack.activeSelf);
 		Assert.Equal(0, P.jumpForce);
 		Assert.Equal(1, bars.childCount);
 		Assert.InRange(bars.GetChild(0).GetComponent<PowerUpBarUI>().bar.fillAmount, 0.1f, 0.4f);
-		Do("wait 0.7");
-		Assert.False(pack.activeSelf);
+		Do("wait 1.7");
+		Assert.False(P.JetPack.activeSelf);
 		Assert.Equal(500, P.jumpForce);
 		Assert.Equal(0, bars.childCount);
 	}

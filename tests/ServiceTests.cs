@@ -46,6 +46,8 @@ public class ServiceTests : GameTest
 		Play();
 		PlayerController.instance.MakeInvisibleForTime(60);
 		LevelController.instance.LightsCollected = -1000;
+		// No power-up pickups: a warp would widen the camera's view.
+		Find("Level/PowerUps").SetActive(false);
 	}
 
 	static void WaitFor(string path)
