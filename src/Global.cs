@@ -170,6 +170,7 @@ public class Global : MonoBehaviour {
 
 	private static void onLoginNewCallbackEvent(int resultCode, string eventName, string msg) 
 	{
+		google.service.game.GoogleGame.Instance().gameEventHandler -= (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
 		Debug.Log("handler onAdmobEvent---"+eventName+"   "+msg);
 		if(eventName == google.service.game.GameEvent.onConnectSuccess) {
 			isAuthenticated = true;

@@ -59,6 +59,7 @@ public class ScoreUI : MonoBehaviour {
         {
             AppPrefs.SetInt("Score" + LevelController.currentLevel, LevelController.instance.Score);
         }
+        AppPrefs.Flush();
         values[0].text = string.Empty + reward;
         values[1].text = string.Empty + LevelController.instance.Score;
         values[2].text = string.Empty + AppPrefs.GetInt("Score" + LevelController.currentLevel);

@@ -215,6 +215,18 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
+	public void TheScoreScreenSavesTheNextLevelAndTheBestScoreForTheNextLaunch()
+	{
+		ClearLevel();
+		int score = LevelController.instance.Score;
+		// Quitting here: the next launch reads only what reached the file.
+		EngineHost.Reset();
+		string saved = PlayerPrefs.GetString("AppPrefs", "");
+		Assert.Contains("\"Level\":\"2\"", saved);
+		Assert.Contains("\"Score1\":\"" + score + "\"", saved);
+	}
+
+	[Fact]
 	public void StatisticsCountRunsAndRetriesAndKeepThemAcrossLaunches()
 	{
 		ClearLevel();
@@ -278,6 +290,8 @@ public class ServiceTests : GameTest
 		string shown = Out(() => Do("click UIRoot/MainMenu(Clone)/LeaderBoard"));
 		Assert.True(Global.isAuthenticated);
 		Assert.Contains(GameConstants.leaderboardID + ": 900321", shown);
+		// The next sign-in (each menu load signs in) no longer opens the board.
+		Assert.DoesNotContain("Leaderboards:", Out(() => { Application.LoadLevel("Menu"); Do("wait 1.5"); }));
 	}
 
 	[Theory]
