@@ -64,9 +64,6 @@ public class InstructionsUI : MonoBehaviour {
 
     void Update()
     {
-		// The timer runs from the first frame, so the fade starts part-way through once
-		// preSplashDuration reaches zero.
-		transitionTimer += Time.deltaTime;
         preSplashDuration -= Time.deltaTime;
 
         {
@@ -74,6 +71,8 @@ public class InstructionsUI : MonoBehaviour {
             {
                 if(preSplashDuration<=0)
                 {
+                    // The fade's timer runs only once preSplashDuration has run out.
+                    transitionTimer += Time.deltaTime;
                     // Past transitionDuration the lerp factor exceeds 1; Color32.Lerp clamps it,
                     // so the colour stays at the end value.
                     Color32 setColor = Color32.Lerp(whiteColor, whiteColorTransp, transitionTimer /  transitionDuration);

@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
 	protected static void StartMenu()
 	{
 		Application.LoadLevel("Menu");
-		Do("wait 6");
+		Do("wait 7");
 		Assert.NotNull(Find("UIRoot/MainMenu(Clone)"));
 	}
 

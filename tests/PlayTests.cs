@@ -266,7 +266,7 @@ public class PlayTests : GameTest
 		Assert.True(P.transform.position.x > x + 2);
 		Do("click " + Hud + "Pause");
 		Do("click UIRoot/Pause(Clone)/1");
-		Do("wait 6");
+		Do("wait 7");
 		Assert.NotNull(Find("UIRoot/MainMenu(Clone)"));
 		Assert.Null(Find("UIRoot/Hud(Clone)"));
 	}

@@ -335,6 +335,6 @@ public class ScreenTests : GameTest
 			PlayerPrefs.SetString("FTP", "OldUser");
 			AppPrefs.SetString("LDD", ServerTime.serverTime.AddHours(-hoursSinceBonus.Value).ToString());
 		}
-		Do("wait 6");
+		Do("wait 7");
 	}
 }

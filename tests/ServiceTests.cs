@@ -304,7 +304,7 @@ public class ServiceTests : GameTest
 		Application.LoadLevel("Menu");
 		Do("wait 0.1");
 		typeof(GameNewsFeed).GetMethod("ParseData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<GameNewsFeed>("GameNewsFeed"), new object[] { feed });
-		Do("wait 6");
+		Do("wait 7.5");
 		GameObject popup = Find("UIRoot/Popup(Clone)");
 		if (message == null) { Assert.Null(popup); return; }
 		Assert.Equal(message, Label("UIRoot/Popup(Clone)/Message"));

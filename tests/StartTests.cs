@@ -42,7 +42,11 @@ public class StartTests : GameTest
 		Assert.NotNull(Find(Splash + "iPhone"));
 		Assert.NotNull(Find(Splash + "Splash"));
 		Assert.Null(Find("UIRoot/MainMenu(Clone)"));
-		Do("wait 2");
+		Assert.Equal(0, Get<Image>(Splash + "iPhone/Bar").fillAmount);
+		// The opening image fades for 1.5 s once its 2 s are up.
+		Do("wait 1.75");
+		Assert.InRange(Get<Image>(Splash + "Splash").color.r, 0.4f, 0.6f);
+		Do("wait 1.5");
 		Assert.Null(Find(Splash + "Splash"));
 		Assert.InRange(Get<Image>(Splash + "iPhone/Bar").fillAmount, 0.1f, 0.9f);
 		Assert.Equal("", Do("click " + Splash + "Tap"));
