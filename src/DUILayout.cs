@@ -193,7 +193,7 @@ public class DUILayout : MonoBehaviour {
                 {
                     child.transform.localPosition -= Vector3.up * h / 2;
                 }
-                else if(offset.y == mSize.y)
+                else if(offset.y == maxSize.y)
                 {
                     child.transform.localPosition -= Vector3.up * (-h / 2);
                 }
@@ -210,7 +210,7 @@ public class DUILayout : MonoBehaviour {
                 {
                     child.transform.localPosition += Vector3.right * w / 2;
                 }
-                else if (offset.x == mSize.x)
+                else if (offset.x == maxSize.x)
                 {
                     child.transform.localPosition += Vector3.right * (-w / 2);
                 }
