@@ -52,7 +52,13 @@ public class ScreenTests : GameTest
 		Assert.Equal("x2", border.multiplier.sprite.name);
 		Assert.Equal(0f, border.coinMeter.fillAmount);
 		Assert.Equal(1f, Time.timeScale);
-		Global.multiplierLevel = 4;
+		Global.multiplierLevel = 3;
+		Global.coinLimit = 200;
+		border.updateCoinMeter();
+		Assert.Contains("multiplier to 4x", Label("Popup(Clone)/Message"));
+		Click("Popup(Clone)/Buttons/1");
+		Assert.Equal("x4", border.multiplier.sprite.name);
+		Assert.Equal(4, Global.GetCurrentMultiplier());
 		Global.coinLimit = 999;
 		border.updateCoinMeter();
 		Assert.Equal(1f, border.coinMeter.fillAmount);
