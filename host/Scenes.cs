@@ -93,7 +93,8 @@ public static class Scenes
 		back.relativeTransform = cam.transform;
 		back.objects = new GameObject[] { Prefab("Hill") };
 		back.maxSeperation = 4;
-		back.parent = hills.transform;
+		// The maker moves to each new end point, so the hills hang under an object of their own.
+		back.parent = new GameObject("HillPieces").transform;
 
 		float[] suns = { 45, 130, 240 };
 		foreach (float x in suns) {
