@@ -16,6 +16,8 @@ public static class Scenes
 	/// </summary>
 	static void BuildMenu()
 	{
+		// Global comes first: its Start wipes old prefs before the power-up data reads its levels.
+		new GameObject("Global").AddComponent<Global>();
 		if (GameObject.Find("UIRoot") == null) {
 			MakeUIRoot();
 			GameObject ads = new GameObject("Ads");
@@ -23,7 +25,6 @@ public static class Scenes
 			ads.AddComponent<MineTo.DAdController>();
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/PowerUpController"));
 		}
-		new GameObject("Global").AddComponent<Global>();
 		new GameObject("GameNewsFeed").AddComponent<GameNewsFeed>();
 		new GameObject("ServerTime").AddComponent<ServerTime>();
 		// The splash starts first: the menu made next sees it and only tells it to finish.
