@@ -18,7 +18,9 @@ public static class Program
 			if (answer.Length > 0)
 				Console.WriteLine(answer);
 		}
-		// Quitting destroys every object, as the engine does, so OnDestroy saves what it keeps.
+		// Quitting is the app leaving the screen, then its objects being destroyed, as on the
+		// device: OnApplicationPause and OnDestroy save what they keep.
+		EngineHost.Pause();
 		EngineHost.Reset();
 	}
 

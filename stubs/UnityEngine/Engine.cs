@@ -38,6 +38,9 @@ namespace UnityEngine
 
 		public static void Frame() { Engine.Frame(); }
 
+		/// <summary>The app leaves the screen: every running script hears OnApplicationPause.</summary>
+		public static void Pause() { Engine.Each("OnApplicationPause", false); }
+
 		/// <summary>Runs frames until that much unscaled time has passed (or the game quits).</summary>
 		public static void Run(float seconds)
 		{
@@ -336,7 +339,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		static void Each(string message, bool start = true)
+		internal static void Each(string message, bool start = true)
 		{
 			foreach (MonoBehaviour mb in Running()) {
 				if (mb.destroyed || !mb.en || !mb.go.live) continue;
