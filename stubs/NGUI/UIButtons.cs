@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Swaps its target sprite's picture as the button is hovered or pressed.
+/// Swaps its target sprite's picture as the button is pressed.
 /// </summary>
 public class UIImageButton : MonoBehaviour
 {
@@ -11,11 +11,6 @@ public class UIImageButton : MonoBehaviour
 	public string hoverSprite;
 	public string pressedSprite;
 	public string disabledSprite;
-
-	void OnHover(bool isOver)
-	{
-		if (target != null) target.spriteName = isOver ? hoverSprite : normalSprite;
-	}
 
 	void OnPress(bool pressed)
 	{

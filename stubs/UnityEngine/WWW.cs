@@ -36,8 +36,6 @@ namespace UnityEngine
 					body = await r.Content.ReadAsByteArrayAsync();
 					foreach (KeyValuePair<string, IEnumerable<string>> h in r.Headers) responseHeaders[h.Key] = string.Join(", ", h.Value);
 					foreach (KeyValuePair<string, IEnumerable<string>> h in r.Content.Headers) responseHeaders[h.Key] = string.Join(", ", h.Value);
-					if (r.Headers.Date.HasValue) responseHeaders["Date"] = r.Headers.Date.Value.ToString("R");
-					responseHeaders["STATUS"] = "HTTP/1.1 " + (int)r.StatusCode + " " + r.ReasonPhrase;
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
 			} catch (Exception e) {
