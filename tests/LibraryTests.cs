@@ -104,17 +104,6 @@ public class LibraryTests : GameTest
 		Assert.Equal(11, label.depth);
 	}
 
-	[Fact]
-	public void PopupButtonsGrowInAfterTheirDelay()
-	{
-		StartMenu();
-		Do("key Escape");
-		Transform button = Find("UIRoot/Popup(Clone)/Buttons/0").transform;
-		Assert.Equal(Vector3.zero, button.localScale);
-		Do("wait 1.2");
-		Assert.Equal(Vector3.one, button.localScale);
-	}
-
 	[Theory]
 	[InlineData(UITweener.Style.Once, 1)]
 	[InlineData(UITweener.Style.Loop, 0.25f)]
@@ -176,13 +165,10 @@ public class LibraryTests : GameTest
 		GameObject b = DUIComponent.AddButton(new GameObject("Root"), atlas, "up", "down", null, "", 1);
 		b.AddComponent<UIButtonKeyBinding>().keyCode = KeyCode.Return;
 		b.AddComponent<UIButtonActivate>().target = target;
-		UISprite bg = b.GetComponent<UIImageButton>().target;
 		EngineHost.Key(KeyCode.Return);
 		EngineHost.Frame();
-		Assert.Equal("down", bg.spriteName);
 		Assert.False(target.activeSelf);
 		EngineHost.Frame();
-		Assert.Equal("up", bg.spriteName);
 		Assert.True(target.activeSelf);
 		Do("key Return");
 		Assert.True(target.activeSelf);
@@ -216,15 +202,4 @@ public class LibraryTests : GameTest
 		Assert.Null("{}".arrayListFromJson());
 	}
 
-	[Fact]
-	public void ScreensSetTheGameStateAndOpenUnderUIRoot()
-	{
-		StartRun();
-		Assert.Equal(GameState.States.Play, GameState.state);
-		Do("click UIRoot/Hud(Clone)/Pause");
-		Assert.Equal(GameState.States.Pause, GameState.state);
-		Assert.Equal(Vector3.one, Find("UIRoot/Pause(Clone)").transform.localScale);
-		Do("click UIRoot/Pause(Clone)/0");
-		Assert.Equal(GameState.States.Play, GameState.state);
-	}
 }

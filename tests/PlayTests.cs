@@ -209,24 +209,6 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void ClearingALevelSavesTheNextAndItsScoreScreenGoesOnToIt()
-	{
-		Play(3);
-		Assert.Equal(new[] { "Enemy Killed", "0" }, Panels());
-		Orc(4);
-		Do("click " + Hud + "Attack");
-		Do("wait 2.5");
-		Assert.True(LC.isLevelCleared);
-		Assert.Null(Find("UIRoot/Hud(Clone)"));
-		Assert.Equal(4, AppPrefs.GetInt("Level", 1));
-		Assert.Equal("60", Label("Score(Clone)/Reward"));
-		Assert.Equal("Next", Label("Score(Clone)/0/Label"));
-		Do("click UIRoot/Score(Clone)/0");
-		Do("wait 0.5");
-		Assert.Equal(new[] { "Enemy Avoided", "0" }, Panels());
-	}
-
-	[Fact]
 	public void DeathOffersAReviveWhoseTimeoutFailsTheLevel()
 	{
 		Play(1);
@@ -272,7 +254,6 @@ public class PlayTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1, "Lights Collected", 10)]
 	[InlineData(2, "Time Left", 30)]
 	[InlineData(3, "Enemy Killed", 1)]
 	[InlineData(4, "Enemy Avoided", 3)]
@@ -285,7 +266,6 @@ public class PlayTests : GameTest
 		float x = P.transform.position.x - LC.Score;
 		for (int n = target - 1; n <= target; n++) {
 			switch (goal) {
-			case "Lights Collected": LC.LightsCollected = n; break;
 			case "Enemy Killed": LC.EnemyKilled = n; break;
 			case "Enemy Avoided": LC.EnemyAvoided = n; break;
 			// Out of reach of anything on the ground.

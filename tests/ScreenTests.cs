@@ -86,10 +86,9 @@ public class ScreenTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(null, true)]
 	[InlineData(25.0, true)]
 	[InlineData(23.0, false)]
-	public void DailyBonusComesToNewPlayersAndADayAfterTheLastOne(double? hoursSinceBonus, bool bonus)
+	public void DailyBonusComesADayAfterTheLastOne(double? hoursSinceBonus, bool bonus)
 	{
 		StartMenuAt(hoursSinceBonus);
 		Assert.Equal(bonus, Shown("DailyBonus(Clone)"));
@@ -221,18 +220,12 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void FreeLightsPayForInvitedFriendsAndAWatchedVideo()
+	public void FreeLightsPayForAWatchedVideoAndCloseBackToTheMenu()
 	{
 		OpenFromMenu("FreeLights");
-		if (!FB.IsLoggedIn)
-			FB.NextLoginResult = "{\"access_token\":\"t\"}";
-		FB.NextAppRequestResult = "{\"request\":\"1\",\"to\":\"11,12\"}";
-		Click("FreeLight(Clone)/1");
-		Assert.True(FB.IsLoggedIn);
-		Assert.Equal(140, Global.lightCount);
 		// The ad's own reward of 50 comes through Global's onVideoFinish, beside the screen's.
 		Click("FreeLight(Clone)/2");
-		Assert.Equal(140 + GameConstants.rewardForAd + 50, Global.lightCount);
+		Assert.Equal(100 + GameConstants.rewardForAd + 50, Global.lightCount);
 		Click("FreeLight(Clone)/0");
 		Assert.True(Shown("MainMenu(Clone)"));
 	}

@@ -27,6 +27,10 @@ public class StartTests : GameTest
 		Assert.True(Global.isAuthenticated);
 		Do("key Escape");
 		Assert.Contains("quit", Get<Text>(Popup + "Message").text);
+		// Its buttons grow in after their delay.
+		Assert.Equal(Vector3.zero, Find(Popup + "Buttons/1").transform.localScale);
+		Do("wait 1.2");
+		Assert.Equal(Vector3.one, Find(Popup + "Buttons/1").transform.localScale);
 		Do("click " + Popup + "Buttons/1");
 		Assert.True(EngineHost.QuitRequested);
 	}
