@@ -25,7 +25,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Runs one typed command: click PATH, key KEYCODE, tap, wait SECONDS or show.
+	/// Runs one typed command: click PATH, key KEYCODE, tap [SECONDS], wait SECONDS or show.
 	/// </summary>
 	public static string Execute(string line)
 	{
@@ -48,8 +48,12 @@ public static class Program
 			EngineHost.Frame();
 			return "";
 		case "tap":
-			EngineHost.Tap();
+			float hold = 0;
+			if (arg.Length > 0 && !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out hold))
+				return "tap takes seconds";
+			EngineHost.Tap(hold);
 			EngineHost.Frame();
+			EngineHost.Run(hold);
 			EngineHost.Frame();
 			return "";
 		case "wait":
@@ -67,7 +71,7 @@ public static class Program
 		case "":
 			return "";
 		}
-		return "commands: click PATH, key KEYCODE, tap, wait SECONDS, show";
+		return "commands: click PATH, key KEYCODE, tap [SECONDS], wait SECONDS, show";
 	}
 
 	static void Show(Transform node, int depth, StringBuilder text)

@@ -186,13 +186,14 @@ public class PlayTests : GameTest
 		pickup.transform.position = P.transform.position;
 		// Safe from the spikes and guards on the long way.
 		P.MakeInvisibleForTime(60);
-		P.jumpKey = true;
-		Do("wait 1");
+		Do("wait 0.1");
 		Assert.False(pickup.gameObject.activeSelf);
 		// No other pickups on the way.
 		Find("Level/PowerUps").SetActive(false);
-		Assert.True(P.transform.position.y > 8);
-		P.jumpKey = false;
+		// It flies while the touch is held.
+		float y = P.transform.position.y;
+		Do("tap 1");
+		Assert.True(P.transform.position.y > y + 8);
 		Do("wait 4");
 		GameObject again = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/JetPack"));
 		again.transform.position = P.transform.position;
@@ -206,6 +207,11 @@ public class PlayTests : GameTest
 		Assert.False(P.JetPack.activeSelf);
 		Assert.Equal(500, P.jumpForce);
 		Assert.Equal(0, bars.childCount);
+		// A tap jumps again.
+		y = P.transform.position.y;
+		Do("tap");
+		Do("wait 0.2");
+		Assert.True(P.transform.position.y > y + 1);
 	}
 
 	[Fact]

@@ -49,7 +49,7 @@ namespace UnityEngine
 		}
 
 		public static void Key(KeyCode k) { Input.pending.Add(k); }
-		public static void Tap() { Input.pending.Add(KeyCode.Mouse0); Input.tap = true; }
+		public static void Tap(float hold = 0) { Input.pending.Add(KeyCode.Mouse0); Input.tap = true; Input.hold = hold; }
 
 		/// <summary>A Button: its click if interactable. Otherwise OnClick is sent (the UI kit's way) when something takes it.
 		/// As in a frame's input handling, a scene that the click loads comes at the end of the next frame.</summary>

@@ -31,7 +31,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Ended }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -39,15 +39,18 @@ namespace UnityEngine
 		public TouchPhase phase { get; internal set; }
 	}
 
-	/// <summary>Input that the host gives: keys and taps pressed one frame and released the next.</summary>
+	/// <summary>Input that the host gives: keys pressed one frame and released the next; a tap's touch
+	/// begins, stays down for its hold time of game time, then ends.</summary>
 	public static class Input
 	{
 		internal static readonly List<KeyCode> pending = new List<KeyCode>();
 		internal static bool tap;
+		internal static float hold;
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<KeyCode> releasing = new List<KeyCode>();
 		static Touch[] current = new Touch[0];
-		static bool tapEnds;
+		static bool touching;
+		static double releaseAt;
 
 		internal static void Update()
 		{
@@ -58,10 +61,14 @@ namespace UnityEngine
 			down.UnionWith(pending);
 			releasing.AddRange(pending);
 			pending.Clear();
-			if (tap) current = new[] { new Touch { phase = TouchPhase.Began } };
-			else if (tapEnds) current = new[] { new Touch { phase = TouchPhase.Ended } };
+			if (tap) {
+				current = new[] { new Touch { phase = TouchPhase.Began } };
+				releaseAt = Time.now + hold;
+			}
+			else if (touching && Time.now < releaseAt) current = new[] { new Touch { phase = TouchPhase.Stationary } };
+			else if (touching) current = new[] { new Touch { phase = TouchPhase.Ended } };
 			else current = new Touch[0];
-			tapEnds = tap;
+			touching = current.Length > 0 && current[0].phase != TouchPhase.Ended;
 			tap = false;
 		}
 
@@ -71,7 +78,7 @@ namespace UnityEngine
 			releasing.Clear();
 			down.Clear();
 			up.Clear();
-			tap = tapEnds = false;
+			tap = touching = false;
 			current = new Touch[0];
 		}
 
