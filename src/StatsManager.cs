@@ -49,7 +49,8 @@ public class StatsManager {
 	}
 
 	/// <summary>
-	/// Reads the saved figures; a wipe of PlayerPrefs before this starts them from zero.
+	/// Reads the saved figures; a wipe of PlayerPrefs before this starts them from zero. Play time
+	/// counted since the launch's start is kept, so a Menu load does not drop the time of a run.
 	/// </summary>
 	public void Init () {
 		Data = null;
@@ -63,7 +64,8 @@ public class StatsManager {
 		}
 		if (Data == null)
 			Data = new StatsData ();
-		countedTime = Time.time;
+		// A new launch's clock starts again from 0.
+		countedTime = Mathf.Min (countedTime, Time.time);
 	}
 
 	/// <summary>

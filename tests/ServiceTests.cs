@@ -220,15 +220,23 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void StatisticsCountRunsAndRetriesAndKeepThemAcrossLaunches()
+	public void StatisticsCountRunsRetriesAndPlayTimeAndKeepThemAcrossLaunches()
 	{
 		ClearLevel();
 		int coins = StatsManager.I.Data.tcc;
 		Assert.True(coins > 0);
 		Do("click UIRoot/Score(Clone)/0");
+		Do("wait 2");
+		Do("click UIRoot/Hud(Clone)/Pause");
+		Do("click UIRoot/Pause(Clone)/1");
+		Do("wait 1");
+		// End of input on the menu: the play time of the whole launch, runs included, is saved.
+		int played = (int)Time.time;
+		EngineHost.Pause();
 		Relaunch();
 		Do("click UIRoot/MainMenu(Clone)/Credits");
 		string rows = string.Join("|", Find("UIRoot/Credits(Clone)/Items").GetComponentsInChildren<Text>().Select(t => t.text));
+		Assert.Contains("Total Game Duration : " + played + "|", rows);
 		Assert.Contains("Total Retries : 1|", rows);
 		Assert.Contains("Total Coins Collected : " + coins + "|Highes Coin in single run : " + coins + "|", rows);
 		Assert.EndsWith("Total Runs : 1", rows);
