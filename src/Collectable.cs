@@ -8,8 +8,8 @@ public class Collectable : MonoBehaviour {
     /// </summary>
     public virtual void Collect()
     {
-        gameObject.SetActive(false);
         gameObject.SendMessage("Finish", SendMessageOptions.DontRequireReceiver);
+        gameObject.SetActive(false);
     }
 
 }
