@@ -24,7 +24,9 @@ public class DestroyOnFall : MonoBehaviour {
 
     void OnCollisionStay2D(Collision2D hit)
     {
-        // Any ongoing contact restarts the count.
+        // Any ongoing contact marks the object as landed and restarts the count, so it goes 1 second
+        // after it has left the ground.
+        isOnGround = true;
         timer = 0;        
     }
 }

@@ -149,10 +149,15 @@ public class ServiceTests : GameTest
 		bat.transform.position = new Vector3(c.x, 5, 0);
 		GameObject orc = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/Orc"));
 		orc.transform.position = new Vector3(-40, 3, 0);
+		GameObject landed = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/Orc"));
+		landed.transform.position = new Vector3(c.x + 6, 0.8f, 0);
 		Do("wait 1");
-		Assert.True(orc && bat);
-		Do("wait 1");
+		Assert.True(orc && bat && landed);
+		// Off the ground it lasts 1 s, before it is down at y -10.
+		landed.transform.position = new Vector3(-40, 0.8f, 0);
+		Do("wait 1.2");
 		Assert.False(orc);
+		Assert.False(landed);
 		Do("wait 8");
 		Assert.True(bat);
 		Do("wait 3");
