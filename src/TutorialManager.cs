@@ -122,9 +122,9 @@ public class TutorialManager : MonoBehaviour
 		PlayerController.instance.ToggleFreezePlayer(false);
 		HudUI.instance.ToggleUserInput(false);
 
-		// Step 2 is reached through showEnemyKillMessage, which shows no box, so the tutorial ends
-		// on the next continueGame call.
-		if(FTUE_STEPS==2)
+		// The double-jump box brings the steps to 2, and the enemy step may raise them to 3 while
+		// that box is open; the continueGame call that closes it ends the tutorial either way.
+		if(FTUE_STEPS>=2)
 		{	
 			completeFTUE();
 		}

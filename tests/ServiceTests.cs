@@ -86,8 +86,10 @@ public class ServiceTests : GameTest
 		Assert.Equal(7, AppPrefs.GetInt("Score2"));
 	}
 
-	[Fact]
-	public void TutorialShowsItsHintsAndEndsForGood()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TutorialShowsItsHintsAndEndsForGood(bool guardInReach)
 	{
 		StartRun();
 		Assert.StartsWith("Orcs have stolen", Label("UIRoot/TutorialBox(Clone)/Box/Message"));
@@ -98,6 +100,11 @@ public class ServiceTests : GameTest
 		Do("tap");
 		WaitFor("UIRoot/TutorialBox(Clone)");
 		Assert.Equal("Long touch on screen to double jump", Label("UIRoot/TutorialBox(Clone)/Box/Message"));
+		if (guardInReach) {
+			// The enemy step passes while the double-jump box is open.
+			Find("Level/Guards").transform.GetChild(0).position = PlayerController.instance.transform.position + Vector3.right * 2.5f;
+			Do("wait 0.1");
+		}
 		Do("tap");
 		Assert.Null(TutorialManager.Instance);
 		Assert.Equal(1, PlayerPrefs.GetInt("FTUE_COMPLETE"));
