@@ -17,7 +17,7 @@ public static class DUIPosition {
     }
 
     public static void RelativePosition(this MonoBehaviour obj, MonoBehaviour relativeParent, Position position, float y, float x) {
-        RelativePosition (obj.gameObject, relativeParent.gameObject, position, y, x);
+        RelativePosition (obj.gameObject, relativeParent ? relativeParent.gameObject : null, position, y, x);
     }
 
     public static void RelativePosition(this GameObject obj, GameObject relativeParent, Position position, float y, float x) {

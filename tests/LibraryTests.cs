@@ -68,7 +68,7 @@ public class LibraryTests : GameTest
 		GameObject root = new GameObject("Root");
 		GameObject parent = Sprite(root, 400, 200);
 		GameObject obj = Sprite(parent, 100, 100, pivot);
-		obj.RelativePosition(inParent ? parent : null, at, y, x);
+		obj.GetComponent<UISprite>().RelativePosition(inParent ? parent.GetComponent<UISprite>() : null, at, y, x);
 		Near(ex, ey, obj.transform.localPosition);
 	}
 
