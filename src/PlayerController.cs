@@ -499,7 +499,7 @@ public class PlayerController : MonoBehaviour
     public void EnableWarpForTime(float time)
     {
         warpEnabled = true;
-        myRigidBody.constraints = RigidbodyConstraints2D.FreezePositionY;
+        myRigidBody.constraints = RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation;
         // Invisibility lasts 2 s longer than the warp, so the hero is still protected after the
         // speed boost ends.
         MakeInvisibleForTime(time + 2);
@@ -543,7 +543,7 @@ public class PlayerController : MonoBehaviour
 
             // Freezing Y stops gravity while frozen, and FixedUpdate zeroes the velocity at the
             // same time.
-            myRigidBody.constraints = RigidbodyConstraints2D.FreezePositionY;
+            myRigidBody.constraints = RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation;
         }else{
             myRigidBody.constraints = RigidbodyConstraints2D.FreezeRotation;
         }
