@@ -20,8 +20,7 @@ public class EScaleAttack : DAttackable
     }
 
     /// <summary>
-    /// Shows the plane and grows it to targetScale. _isPlaying is never cleared, so isPlaying stays
-    /// true after the first attack.
+    /// Shows the plane and grows it to targetScale, and only then reports that it is finished.
     /// </summary>
     IEnumerator attackFunc()
     {
@@ -30,6 +29,8 @@ public class EScaleAttack : DAttackable
 
         yield return StartCoroutine(scaleTo(targetScale, scaleTime));
         yield return 0;
+
+        _isPlaying = false;
     }
 
     /// <summary>

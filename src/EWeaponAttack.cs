@@ -15,12 +15,13 @@ public class EWeaponAttack : DAttackable
 	
 	// Update is called once per frame
 	void Update () {
-	
+        // The animation manager plays the attack by itself, so the attack is over after the frame
+        // it began in.
+        _isAttacking = false;
 	}
 
     /// <summary>
-    /// Only starts the animation; _isAttacking is never reset here, so isPlaying stays true once it
-    /// has been set.
+    /// Only starts the animation; Update clears _isAttacking again.
     /// </summary>
     public override void attack()
     {

@@ -47,11 +47,11 @@ public class PlayTests : GameTest
 		Do("wait 1.1");
 	}
 
-	static EnemyController Orc(float x)
+	static EnemyController Enemy(float x, string kind = "Orc")
 	{
-		GameObject orc = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/Orc"));
-		orc.transform.position = new Vector3(x, 0.8f, 0);
-		return orc.GetComponent<EnemyController>();
+		GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Level/" + kind));
+		enemy.transform.position = new Vector3(x, 0.8f, 0);
+		return enemy.GetComponent<EnemyController>();
 	}
 
 	[Fact]
@@ -106,7 +106,7 @@ public class PlayTests : GameTest
 	public void EachAttackKillsTheEnemyAheadAndTheButtonComesBackAfterTheRing(string character, bool melee)
 	{
 		Play(1, character);
-		EnemyController orc = Orc(4);
+		EnemyController orc = Enemy(4);
 		Do("click " + Hud + "Attack");
 		Assert.Null(Find(Hud + "Attack"));
 		Do("wait 0.8");
@@ -140,6 +140,11 @@ public class PlayTests : GameTest
 		Assert.True(enemy.transform.position.x > x);
 		Do("wait 1");
 		Assert.Equal(EnemyController.EnemyStates.Attack, enemy.state);
+		// A guard's and a troll's attack end too: each attacks once, then stands.
+		P.MakeInvisibleForTime(60);
+		EnemyController[] near = Array.ConvertAll(new[] { "Guard", "Troll" }, kind => Enemy(P.transform.position.x + 1, kind));
+		Do("wait 1.5");
+		Assert.All(near, e => Assert.Equal(EnemyController.EnemyStates.Freeze, e.state));
 	}
 
 	[Fact]
