@@ -141,10 +141,8 @@ public class DUILayout : MonoBehaviour {
             {
                 space = (mSize.y - size.y) / 2;
             }
-            if(children.Count > 0)
+            if(children.Count > 1)
             {
-                // With a single child the divisor is zero, so spacing becomes infinite or not a
-                // number.
                 spacing = (space * 2) / (children.Count - 1);
             }
             else

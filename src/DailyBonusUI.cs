@@ -40,6 +40,7 @@ public class DailyBonusUI : MonoBehaviour {
 		string dailyBonusDate = AppPrefs.GetString("LDD", "");
 
 		if (PlayerPrefs.GetString("FTP", "NewUser") == "NewUser") {
+			AppPrefs.SetString ("LDD", ServerTime.serverTime.ToString ());
 			CreateUI ();
 			return true;
 		}

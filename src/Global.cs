@@ -130,6 +130,7 @@ public class Global : MonoBehaviour {
 	private static void InitGoogleServices(){
 		GoogleGame.Instance().login(true, false);
 		// 通知事件
+		GoogleGame.Instance ().gameEventHandler -= (GoogleGame.GameEventHandler)onLoginCallbackEvent;
 		GoogleGame.Instance ().gameEventHandler += (GoogleGame.GameEventHandler)onLoginCallbackEvent;
 	}
 
@@ -164,6 +165,7 @@ public class Global : MonoBehaviour {
 			// 发起登录请求
 			google.service.game.GoogleGame.Instance().login(true, false);
 			// 通知事件
+			google.service.game.GoogleGame.Instance().gameEventHandler -= (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
 			google.service.game.GoogleGame.Instance().gameEventHandler += (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
 		}
 	}

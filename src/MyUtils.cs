@@ -8,14 +8,14 @@ public sealed class MyUtils {
     }
 
     /// <summary>
-    /// Compares only the axes where checkDimension is positive; other axes always pass. The z axis
-    /// uses strict greater-than while x and y allow equality.
+    /// Compares only the axes where checkDimension is positive; other axes always pass. Equal
+    /// values pass.
     /// </summary>
     public static bool IsGreaterOrEqual(Vector3 first, Vector3 second, Vector3 checkDimension)
     {
         if (checkDimension.x > 0 ? first.x >= second.x : true)
             if(checkDimension.y>0? first.y >= second.y : true)
-                if(checkDimension.z>0 ? first.z > second.z : true)
+                if(checkDimension.z>0 ? first.z >= second.z : true)
                     return true;
 
         return false;

@@ -60,7 +60,8 @@ public class PopupUI : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 
     /// <summary>
