@@ -65,7 +65,7 @@ public class CreditsUI : MonoBehaviour
 		foreach (var item in statLines) {
 			GameObject obj = (GameObject)Instantiate(oneItem);
 			obj.SetActive (true);
-			Text txt = obj.GetComponentInChildren<Text> () as Text;
+			Text txt = obj.GetComponentInChildren<Text> ();
 			obj.transform.parent =itemParent.transform;
 			txt.text = item;
 		}

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class GUITexturePorting : MonoBehaviour {
 
-    public GUITexturePorting() {
-    }
-
-
-
 	// Use this for initialization
 	void Start ()
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class PowerUpData{

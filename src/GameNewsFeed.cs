@@ -32,7 +32,7 @@ public class GameNewsFeed : MonoBehaviour {
 		int start = data.IndexOf('{');
 		if(start < 0){ return; }
 		data = data.Substring(start);
-		Dictionary<string, object> obj = (Dictionary<string, object>) MiniJsonExtensions.DictionaryFromJson(data);
+		Dictionary<string, object> obj = MiniJsonExtensions.DictionaryFromJson(data);
 		if(obj == null){ return; }
 
 		if(obj.ContainsKey("game")){//Check for game Updates

@@ -3,7 +3,6 @@ using admob;
 using MineTo;
 using google.service.game;
 using Facebook.Unity;
-using System.Runtime.CompilerServices;
 
 public class Global : MonoBehaviour {
 
@@ -130,8 +129,8 @@ public class Global : MonoBehaviour {
 	private static void InitGoogleServices(){
 		GoogleGame.Instance().login(true, false);
 		// 通知事件
-		GoogleGame.Instance ().gameEventHandler -= (GoogleGame.GameEventHandler)onLoginCallbackEvent;
-		GoogleGame.Instance ().gameEventHandler += (GoogleGame.GameEventHandler)onLoginCallbackEvent;
+		GoogleGame.Instance ().gameEventHandler -= onLoginCallbackEvent;
+		GoogleGame.Instance ().gameEventHandler += onLoginCallbackEvent;
 	}
 
 	private static void onLoginCallbackEvent(int resultCode, string eventName, string msg) 
@@ -165,14 +164,14 @@ public class Global : MonoBehaviour {
 			// 发起登录请求
 			google.service.game.GoogleGame.Instance().login(true, false);
 			// 通知事件
-			google.service.game.GoogleGame.Instance().gameEventHandler -= (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
-			google.service.game.GoogleGame.Instance().gameEventHandler += (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
+			google.service.game.GoogleGame.Instance().gameEventHandler -= onLoginNewCallbackEvent;
+			google.service.game.GoogleGame.Instance().gameEventHandler += onLoginNewCallbackEvent;
 		}
 	}
 
 	private static void onLoginNewCallbackEvent(int resultCode, string eventName, string msg) 
 	{
-		google.service.game.GoogleGame.Instance().gameEventHandler -= (google.service.game.GoogleGame.GameEventHandler)onLoginNewCallbackEvent;
+		google.service.game.GoogleGame.Instance().gameEventHandler -= onLoginNewCallbackEvent;
 		Debug.Log("handler onAdmobEvent---"+eventName+"   "+msg);
 		if(eventName == google.service.game.GameEvent.onConnectSuccess) {
 			isAuthenticated = true;

@@ -5,11 +5,6 @@ using UnityEngine.EventSystems;
 
 public class HudUI : MonoBehaviour{
 
-    public HudUI() {
-    }
-
-
-
 	public static HudUI instance;
 
 	public Image blackEffect;

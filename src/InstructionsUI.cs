@@ -87,14 +87,14 @@ public class InstructionsUI : MonoBehaviour {
             }
             else if (finalProgress == 0.7f) {
                 if (initialProgress <= finalProgress) {
-                    bar.fillAmount = initialProgress / 1f;
+                    bar.fillAmount = initialProgress;
                     // At 0.006 per frame the bar reaches 0.7 in about 117 frames; the speed is
                     // tied to frame rate, not time.
                     initialProgress += 0.006f;
                 }
             } else {
                 if (initialProgress <= finalProgress) {
-                    bar.fillAmount = initialProgress / 1f;
+                    bar.fillAmount = initialProgress;
                     initialProgress += 0.01f;
                 }
 

@@ -31,7 +31,7 @@ public class TutorialManager : MonoBehaviour
     void Start()
     {
 
-		if(PlayerPrefs.GetInt("FTUE_COMPLETE") == (int)1)
+		if(PlayerPrefs.GetInt("FTUE_COMPLETE") == 1)
 		{
 			Destroy(gameObject);
 			enabled = false;
@@ -156,7 +156,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		// Input stays toggled on after completion while the tutorial object itself is destroyed.
 		HudUI.instance.ToggleUserInput(true);
-		PlayerPrefs.SetInt("FTUE_COMPLETE",(int)1);
+		PlayerPrefs.SetInt("FTUE_COMPLETE",1);
 		Destroy(gameObject);	//destroy the tutorial manager gameobject
 	}
 
