@@ -86,12 +86,8 @@ public class EnemyController : MonoBehaviour {
 
     bool IsPlayerInRange()
     {
-        bool c= false;
         // The range check uses only the horizontal distance, and a dead player is never attacked.
-        if (Mathf.Abs(player.position.x - transform.position.x) < range && PlayerController.instance.playerState != PlayerStates.Die)
-            c = true;
-
-        return c;
+        return Mathf.Abs(player.position.x - transform.position.x) < range && PlayerController.instance.playerState != PlayerStates.Die;
     }
 
     void Attack()

@@ -96,8 +96,7 @@ namespace MineTo
 
         public static bool isAdAvailable()
         {
-            bool isAvl = admob.Admob.Instance().isRewardedVideoReady() || admob.Admob.Instance().isInterstitialReady();
-            return isAvl;
+            return admob.Admob.Instance().isRewardedVideoReady() || admob.Admob.Instance().isInterstitialReady();
         }
 
 
