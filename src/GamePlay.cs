@@ -16,7 +16,7 @@ public class GamePlay : MonoBehaviour {
 		GameState.state = GameState.States.Play;
 		AudioController.BackgroundMusicVolume(0.2f);
 		MineTo.DAdController.CacheInterstitial();
-		MineTo.DAdController.HideStikee();
+		MineTo.DAdController.HideBanner();
 	}
 
 	void InitPlayer()

@@ -18,7 +18,7 @@ public class InstructionsUI : MonoBehaviour {
     private Image bar;
 
     private Color32 whiteColor = new Color32(255, 255, 255, 255);
-    private Color32 whiteColorTransp = new Color32(0, 0, 0, 255);
+    private Color32 blackColor = new Color32(0, 0, 0, 255);
 
     /// <summary>
     /// While finalProgress stays at 0.7 the bar crawls toward 70%; EnableTap raising it to 1
@@ -75,7 +75,7 @@ public class InstructionsUI : MonoBehaviour {
                     transitionTimer += Time.deltaTime;
                     // Past transitionDuration the lerp factor exceeds 1; Color32.Lerp clamps it,
                     // so the colour stays at the end value.
-                    Color32 setColor = Color32.Lerp(whiteColor, whiteColorTransp, transitionTimer /  transitionDuration);
+                    Color32 setColor = Color32.Lerp(whiteColor, blackColor, transitionTimer /  transitionDuration);
                     makeInIndia.color = setColor;
                     
                     if(transitionTimer>= transitionDuration)

@@ -168,7 +168,7 @@ public class LevelController :MonoBehaviour {
 			break;
 		}
 		bool isSuccess = progress >= typeTarget;
-		bool isFailed = false;
+		bool isWithin = false;
 
 		// The goal panel shows its count, or the seconds left to survive; a time limit adds a last panel.
 		labels [0].text = "" + (int)(type == LevelData.LevelType.Survive ? typeTarget - timer : progress);
@@ -178,11 +178,11 @@ public class LevelController :MonoBehaviour {
 
 		switch (within) {
 		case LevelData.Withins.None:
-			isFailed = true;
+			isWithin = true;
 			break;
 		case LevelData.Withins.TimeLimit:
 			if (timer < withinTarget) {
-				isFailed = true;
+				isWithin = true;
 			}
 			break;
 		}
@@ -208,9 +208,9 @@ public class LevelController :MonoBehaviour {
 
 		if (!_without) {
 			ResetValues ();
-		} else if (isSuccess && isFailed) {
+		} else if (isSuccess && isWithin) {
 			LevelCompleted ();
-		} else if (!isFailed) {
+		} else if (!isWithin) {
 			LevelFailed ();
 		}
 

@@ -36,7 +36,7 @@ public class MainMenu : MonoBehaviour
         GameState.state = GameState.States.Menu;
         
         
-        MineTo.DAdController.ShowStikee ();
+        MineTo.DAdController.ShowBanner ();
         // The feed opens half a second after the menu appears.
         Invoke ("DelayedCall", 0.5f);
         // sprites must have an entry for every character index.

@@ -105,14 +105,14 @@ namespace MineTo
             return ShowInterstitial(false);
         }
 
-        public static void ShowStikee()
+        public static void ShowBanner()
         {
             if (disable)
                 return;
             admob.Admob.Instance().showBanner();
         }
 
-        public static void HideStikee()
+        public static void HideBanner()
         {
             if (disable)
                 return;
