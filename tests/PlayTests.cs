@@ -139,7 +139,8 @@ public class PlayTests : GameTest
 		Assert.Equal(1, LC.EnemyAvoided);
 		Assert.True(enemy.transform.position.x > x);
 		Do("wait 1");
-		Assert.Equal(EnemyController.EnemyStates.Attack, enemy.state);
+		// An orc is still attacking; a troll's shorter attack has ended, and its one attack spent.
+		Assert.Contains(enemy.state, new[] { EnemyController.EnemyStates.Attack, EnemyController.EnemyStates.Freeze });
 		// A guard's and a troll's attack end too: each attacks once, then stands.
 		P.MakeInvisibleForTime(60);
 		EnemyController[] near = Array.ConvertAll(new[] { "Guard", "Troll" }, kind => Enemy(P.transform.position.x + 1, kind));
