@@ -75,7 +75,7 @@ public class PlayerController : MonoBehaviour
     void IncreaseSpeedWithTime()
     {
         float timeElapsed = Time.time - startTime;
-        // Speed grows linearly with time: after 500 s it is initialGspeed plus maxSpeed, and after
+        // Speed grows linearly with time: after 500 s it is initialSpeed plus maxSpeed, and after
         // 250 s initialSpeed plus half of maxSpeed.
         float multiplier = timeElapsed / 500;
         speed = initialSpeed + multiplier * maxSpeed;
