@@ -125,6 +125,8 @@ public class PlayTests : GameTest
 	public void EnemiesSpawnAheadStandThenChaseAndAttackOncePassed()
 	{
 		Play(2);
+		// Orcs only: a spear attack outlasts the check below, while a troll's may be over by then.
+		LC.runnableEnemy.GetComponent<EnemySpawner>().enemies = new[] { (GameObject)Resources.Load("Prefabs/Level/Orc") };
 		EnemyController enemy = null;
 		for (int i = 0; i < 20 && enemy == null; i++) {
 			Do("wait 0.5");
@@ -139,8 +141,7 @@ public class PlayTests : GameTest
 		Assert.Equal(1, LC.EnemyAvoided);
 		Assert.True(enemy.transform.position.x > x);
 		Do("wait 1");
-		// An orc is still attacking; a troll's shorter attack has ended, and its one attack spent.
-		Assert.Contains(enemy.state, new[] { EnemyController.EnemyStates.Attack, EnemyController.EnemyStates.Freeze });
+		Assert.Equal(EnemyController.EnemyStates.Attack, enemy.state);
 		// A guard's and a troll's attack end too: each attacks once, then stands.
 		P.MakeInvisibleForTime(60);
 		EnemyController[] near = Array.ConvertAll(new[] { "Guard", "Troll" }, kind => Enemy(P.transform.position.x + 1, kind));
